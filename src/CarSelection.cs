@@ -169,7 +169,7 @@ public class CarSelection : MonoBehaviour
             AdManager.Ads();
         }
         
-            GameManager.Instance.selected_Car = bus_number + 1;
+            GameManager.Instance.selected_Truck = bus_number;
         
         Application.LoadLevel("LevelSelection");
 

@@ -19,19 +19,16 @@ public class Passengers : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        passengersloaded = false;
 
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Both events share this flag, so whichever stop the bus parks at first is the only event
-        // this component ever plays.
+        // Both events share this flag; the bus sets it again when it enters the drop station.
         if(first)
         {
-            // Pick is tested before drop, so if both station flags are set, the pickup runs and
-            // the drop-off never will.
             if (Bus_9.isParked && Bus_9.StationPick)
             {
 
@@ -61,8 +58,9 @@ public class Passengers : MonoBehaviour
         man2.GetComponent<Animation>().Play();
         man3.GetComponent<TraficAI>().enabled = true;
         man3.GetComponent<Animation>().Play();
-        // Static, so every instance sees it; nothing here resets it.
+        // Static, so every instance sees it; Start resets it for each level.
         passengersloaded = true;
+        Bus_9.StationPick = false;
         
         Bus_9.isParked = false;
         print("in move passengers for pick "+Bus_9.isParked);
@@ -108,6 +106,6 @@ public class Passengers : MonoBehaviour
         // whole sequence.
         Bus_9.isParked = false;
         first = false;
-
+        FindObjectOfType<GamePlay_9>().levelComplete();
     }
 }
