@@ -17,9 +17,6 @@ public class Bus_9 : MonoBehaviour
     void Start()
     {
         GameObject level9 = GameObject.Find("GamePlay");
-        StationPick = false;
-        StationDrop = false;
-        isParked = false;
     }
     void Update()
     {

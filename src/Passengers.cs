@@ -20,6 +20,9 @@ public class Passengers : MonoBehaviour
     void Start()
     {
         passengersloaded = false;
+        Bus_9.StationPick = false;
+        Bus_9.StationDrop = false;
+        Bus_9.isParked = false;
 
     }
 

@@ -69,22 +69,25 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Leaving_the_pick_up_before_2_s_fails_the_level_also_in_the_next_level_of_the_run()
+    public void The_next_level_of_the_run_starts_with_the_bus_empty_and_leaving_the_pick_up_before_2_s_fails_it()
     {
         PlayLevel(1).onOkBtn();
         Contact("OnTriggerEnter", "PickUpStation");
+        Scenes.Frames(3);
+        Contact("OnTriggerExit", "PickUpStation");
+        Contact("OnTriggerEnter", "dropstation");
         Scenes.Frames(3);
         Find<GamePlay_9>().ReStart();
         Scenes.Frames(1);
         Find<LevelSelectionN>().LoadLevel(2);
         Scenes.Frames(2);
+        Assert.False(Shown("man4"));
+        Assert.False(GameObject.Find("Truck1").GetComponent<Rigidbody>().isKinematic);
         Find<GamePlay_9>().onOkBtn();
         Contact("OnTriggerEnter", "PickUpStation");
         Scenes.Frames(1);
         Contact("OnTriggerExit", "PickUpStation");
         Assert.True(Shown("Panel_fail"));
-        Scenes.Frames(3);
-        Assert.False(Bus_9.isParked);
     }
 
     [Fact]
