@@ -16,7 +16,6 @@ public class Bus_9 : MonoBehaviour
 
     void Start()
     {
-        GameObject level9 = GameObject.Find("GamePlay");
     }
     void Update()
     {

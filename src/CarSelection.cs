@@ -28,7 +28,7 @@ public class CarSelection : MonoBehaviour
 
     private void Awake()
     {
-        GameObject co = Instantiate(carEnv);
+        Instantiate(carEnv);
         if (first)
         {
             GameManager.Instance.truck_position = Trucks.transform.GetChild(0).gameObject.transform.position;
@@ -43,7 +43,7 @@ public class CarSelection : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gameplay =   gameplay = GameObject.Find("GamePlay");
+        gameplay = GameObject.Find("GamePlay");
         setScene();
 
         RewardedVideoAdTest.instance.LoadRewardedVideo();

@@ -26,7 +26,7 @@ public class GamePlay_9 : MonoBehaviour {
 
 	void Awake()
 	{
-        GameObject gpe = Instantiate(Environment);
+        Instantiate(Environment);
     }
 
     // Use this for initialization
