@@ -40,7 +40,7 @@ public class Passengers : MonoBehaviour
             else if (Bus_9.isParked && Bus_9.StationDrop)
             {
                 print("123345677788");
-                StartCoroutine(method());
+                StartCoroutine(dropPassengersOneByOne());
                 // Cleared at once rather than waiting for the coroutine to finish, because the bus
                 // stays parked for two seconds and the coroutine would otherwise restart every
                 // frame.
@@ -84,7 +84,7 @@ public class Passengers : MonoBehaviour
         man6.GetComponent<Animation>().Play();
     }
 
-    IEnumerator method()
+    IEnumerator dropPassengersOneByOne()
     {
         print("in coroutine for moving drop passengers");
         man4.transform.position  = GameManager.Instance.BusDropPoint;
